@@ -85,6 +85,8 @@ public class LevelManager : MonoBehaviour
 
 			if (currKills >= requiredKills)
 			{
+				MissionsManager.Instance.ticks [1].SetActive (true);
+				MissionsManager.Instance.cross [1].SetActive (false);
 			}
 			else
 			{

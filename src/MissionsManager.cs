@@ -57,6 +57,7 @@ public class MissionsManager : MonoBehaviour {
 		// While a level has ended, the end panel mirrors the task texts and LevelManager re-checks
 		// the result every frame.
 		if (GameManager.Instance.mainstate == GameManager.MainStates.LEVELFAILED || GameManager.Instance.mainstate == GameManager.MainStates.LEVELCOMPLETE) {
+			missionCompleteFailedTaskPanel.SetActive (true);
 			mainTaskTextMissionFailed_Complete.text = mainTaskText.text;
 			secTaskTextMissionFailed_Complete.text = secTaskText.text;
 			sec2TaskTextMissionFailed_Complete.text = sec2TaskText.text;

@@ -72,13 +72,12 @@ public class GUIManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-        // The argument is ignored; the loading screen always stays up for 3 seconds.
         ActiveLoading(0.2f);
 
-		// Loads scene 1 once per gameplay text; with an empty array no scene is loaded.
+		// The gameplay texts start in the colour that OnZoom gives them while the scope is off.
 		for (int i = 0; i < gamePlayTexts.Length; i++)
 		{
-			SceneManager.LoadScene(1);
+			gamePlayTexts [i].color = Color.white;
         }
 	}
 
@@ -87,7 +86,7 @@ public class GUIManager : MonoBehaviour
 		loadingObj.SetActive (true);
 		// The hide is scheduled with Invoke, which runs on scaled time, so it waits as long as the
 		// time scale stays above 0; Update forces it to 1 while this screen is up.
-		Invoke ("DeactiveLoadingScreen", 3f);
+		Invoke ("DeactiveLoadingScreen", time);
 	}
 
 	void DeactiveLoadingScreen()
@@ -252,15 +251,12 @@ public class GUIManager : MonoBehaviour
 	public void GameOver()
 	{
         Debug.Log("GUIGAMEOVER");
-		// Time is set to 1 so the delayed Invoke and the scene load still run.
+		// Time is set to 1 so the delayed Invoke still runs.
 		Time.timeScale = 1;
         Invoke("gameoverTimeScale", 1f);
 		SoundManager.Instance.s1[3].Pause ();
 		SoundManager.Instance.OnPause_GameOver_LevelComplete ();
 		GameManager.Instance.mainstate = GameManager.MainStates.LEVELFAILED;
-        // Both game over and level complete load scene 1 right after setting the state; the new
-        // scene's GameManager starts in MENU unless it is named "myScene".
-        SceneManager.LoadScene(1);
     }
 	public void LevelComplete()
 	{
@@ -269,7 +265,6 @@ public class GUIManager : MonoBehaviour
         SoundManager.Instance.s1[3].Pause ();
 		SoundManager.Instance.OnPause_GameOver_LevelComplete ();
 		GameManager.Instance.mainstate = GameManager.MainStates.LEVELCOMPLETE;
-        SceneManager.LoadScene(1);
     }
 
 	public void onWeaponsScreen()

@@ -55,7 +55,10 @@ public class LevelManager : MonoBehaviour
 		currMainTask = 0;
 		currKills = 0;
 		currheadShots = 0;
+		score = 0;
 		check = true;
+		// A Check still queued by the last attempt's Update would otherwise run on this one.
+		CancelInvoke ("Check");
 		mainDone = true;
 		mainTaskDone.SetActive (false);
 		headShot.SetActive (false);
@@ -74,8 +77,7 @@ public class LevelManager : MonoBehaviour
 
                 MissionsManager.Instance.LevelComplete();
                 // Reward grows with chapter index: chapter 0 gives 100 and chapter 2 gives 300.
-                // The score field is never reset, so it keeps adding up across wins.
-                score += (100 * (MissionsManager.Instance.indexChp+1));
+                score = (100 * (MissionsManager.Instance.indexChp+1));
 			}
 			else
 			{
@@ -94,7 +96,7 @@ public class LevelManager : MonoBehaviour
 				MissionsManager.Instance.cross [1].SetActive (true);
 			}
 
-            // Adds the whole running score, not just this win's amount.
+            // Adds this level's reward; Reset clears it for the next attempt.
             ScoreManager.Instance.totalCoins = ScoreManager.Instance.totalCoins + score;
 
             GUIManager.Instance.currencyGainedText.text = "Currency Gained +" + score;

@@ -279,6 +279,9 @@ public class MissionsManager : MonoBehaviour {
 				LevelManager.Instance.requiredKills = 10;
 				gameTime = 250;
 			}
+			// This chapter has no secondary task, and its main task is the kill goal.
+			secTaskText.text = string.Empty;
+			LevelManager.Instance.requiredMainTask = LevelManager.Instance.requiredKills;
 		}
 
 		// In this chapter requiredKills matches the secondary "Hunt All" count, not the main task
@@ -288,41 +291,47 @@ public class MissionsManager : MonoBehaviour {
 				mainTaskText.text = "Hunt 2 Dinosaurs";
 				secTaskText.text = "Hunt All 3 Dinosaurs";
 				sec2TaskText.text = string.Empty;
+				LevelManager.Instance.requiredMainTask = 2;
 				LevelManager.Instance.requiredKills = 3;
 				gameTime = 30;
 			}else if (num == 2) {
 				mainTaskText.text = "Hunt 3 Dinosaurs";
 				secTaskText.text = "Hunt All 5 Dinosaurs";
 				sec2TaskText.text = string.Empty;
+				LevelManager.Instance.requiredMainTask = 3;
 				LevelManager.Instance.requiredKills = 5;
 				gameTime = 30;
 			}else if (num == 3) {
 				mainTaskText.text = "Hunt 4 Dinosaurs";
 				secTaskText.text = "Hunt All 5 Dinosaurs";
 				sec2TaskText.text = string.Empty;
+				LevelManager.Instance.requiredMainTask = 4;
 				LevelManager.Instance.requiredKills = 5;
 				gameTime = 40;
 			}else if (num == 4) {
 				mainTaskText.text = "Hunt 6 Dinosaurs";
 				secTaskText.text = "Hunt All 8 Dinosaurs";
 				sec2TaskText.text = string.Empty;
+				LevelManager.Instance.requiredMainTask = 6;
 				LevelManager.Instance.requiredKills = 8;
 				gameTime = 45;
 			}else if (num == 5) {
 				mainTaskText.text = "Hunt 7 Dinosaurs";
 				secTaskText.text = "Hunt All 9 Dinosaurs";
 				sec2TaskText.text = string.Empty;
+				LevelManager.Instance.requiredMainTask = 7;
 				LevelManager.Instance.requiredKills = 9;
 				gameTime = 80;
 			}else if (num == 6) {
 				mainTaskText.text = "Hunt 9 Dinosaurs";
 				secTaskText.text = "Hunt All 12 Dinosaurs";
 				sec2TaskText.text = string.Empty;
+				LevelManager.Instance.requiredMainTask = 9;
 				LevelManager.Instance.requiredKills = 12;
 				gameTime = 100;
 			}
 		}
-		// Only this chapter sets requiredMainTask and requiredheadShots.
+		// Only this chapter sets requiredheadShots.
 		if (indexChp == 2){
 			if (num == 1) {
 				mainTaskText.text = "Hunt 3 Dinosaurs";

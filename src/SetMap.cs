@@ -24,8 +24,9 @@ public class SetMap : MonoBehaviour {
 	}
 
 	void Update(){
-		// Counts down only while above zero and sets LEVELFAILED once it drops below zero.
-		if (LevelManager.Instance.timerGame != -1 && LevelManager.Instance.timerGame > 0) {
+		// Counts down only in gameplay while above zero, so the map left behind the result and
+		// mission screens can't fail the level, and sets LEVELFAILED once it drops below zero.
+		if (GameManager.Instance.mainstate == GameManager.MainStates.GAME && LevelManager.Instance.timerGame != -1 && LevelManager.Instance.timerGame > 0) {
 			LevelManager.Instance.timerGame -= Time.deltaTime;
 			if (LevelManager.Instance.timerGame < 0) {
 				GameManager.Instance.mainstate = GameManager.MainStates.LEVELFAILED;

@@ -47,7 +47,7 @@ public class Target : MonoBehaviour {
 						// health is above zero.
 						parent.health -= (GunHanddle.instance.CurrentGun.damage * 2);
 					}
-					if(health <= 0f)
+					if(parent.health <= 0f)
 					{
 						parent.isBodyHit = true;
 						parent.Hit(0);

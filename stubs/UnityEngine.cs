@@ -99,6 +99,8 @@ namespace UnityEngine
 			Engine.invokes.Add (new Engine.Call { target = this, method = methodName, due = Engine.clock + time, repeat = repeatRate, seq = Engine.seq++ });
 		}
 
+		public void CancelInvoke (string methodName) { Engine.invokes.RemoveAll (c => c.target == this && c.method == methodName); }
+
 		public static void print (object message) { Debug.Log (message); }
 	}
 

@@ -20,11 +20,12 @@ public class JobTests
 	static GUIManager gui { get { return GUIManager.Instance; } }
 
 	[Fact]
-	public void StartShowsTheLoadingScreenForThreeSecondsThenTheMenuWithMusic ()
+	public void StartShowsTheLoadingScreenThenTheMenuWithMusic ()
 	{
 		Play ("");
 		Assert.True (gui.loadingObj.activeSelf);
 		Assert.True (gui.mainMenuObj.activeSelf);
+		Assert.Equal ("main menui", Application.loadedLevelName);
 		Play ("wait 3");
 		Assert.False (gui.loadingObj.activeSelf);
 		Assert.True (SoundManager.Instance.s1 [2].isPlaying);
@@ -122,6 +123,7 @@ public class JobTests
 		MissionsManager missions = MissionsManager.Instance;
 		Assert.Equal ("Find 1 Gorilla and kill it!", missions.mainTaskText.text);
 		Assert.Equal (1, LevelManager.Instance.requiredKills);
+		Assert.Equal (1, LevelManager.Instance.requiredMainTask);
 		Assert.Equal (60, missions.gameTime);
 		Assert.True (missions.startTaskObj.activeSelf);
 		Play ("key Escape");
@@ -219,17 +221,22 @@ public class JobTests
 		EnterLevel ();
 		Play ("aim Animal8Head", "GUIManager.OnShoot", "wait 2.5");
 		MissionsManager missions = MissionsManager.Instance;
-		int coins = ScoreManager.Instance.totalCoins;
 		Assert.True (gui.levelCompleteObj.activeSelf);
+		Assert.Equal ("Map1", Application.loadedLevelName);
 		Assert.Equal (2, PlayerPrefs.GetInt ("locks"));
-		Assert.True (coins > 200);
-		Assert.Equal ("Currency Gained +" + (coins - 200), gui.currencyGainedText.text);
+		Assert.Equal (300, ScoreManager.Instance.totalCoins);
+		Assert.Equal ("Currency Gained +100", gui.currencyGainedText.text);
 		Assert.True (missions.ticks [0].activeSelf && missions.ticks [1].activeSelf);
 		Assert.False (missions.cross [1].activeSelf);
 		Assert.True (missions.missionCompleteFailedTaskPanel.activeSelf);
 		Assert.Equal (missions.mainTaskText.text, missions.mainTaskTextMissionFailed_Complete.text);
 		Play ("GUIManager.OnNext");
 		Assert.True (gui.missionObj.activeSelf);
+		Play ("MissionsManager.ChapterButtons 2", "MissionsManager.StartTask", "WeaponManager.EquipGun", "wait 2.5",
+			"aim Animal8Head", "GUIManager.OnShoot", "aim Animal9Head", "GUIManager.OnShoot", "wait 2.5");
+		Assert.Equal (400, ScoreManager.Instance.totalCoins);
+		Play ("wait 120");
+		Assert.True (gui.levelCompleteObj.activeSelf);
 	}
 
 	[Fact]
@@ -239,10 +246,12 @@ public class JobTests
 		Play ("wait 60");
 		Assert.True (gui.levelFailedObj.activeSelf);
 		Assert.True (MissionsManager.Instance.missionCompleteFailedTaskPanel.activeSelf);
+		Assert.True (MissionsManager.Instance.cross [0].activeSelf);
+		Assert.Equal ((1, 200), (PlayerPrefs.GetInt ("locks", 1), ScoreManager.Instance.totalCoins));
 		Play ("GUIManager.OnRestart", "wait 2.5", "GUIManager.GameOver");
 		Assert.Equal (GameManager.MainStates.LEVELFAILED, GameManager.Instance.mainstate);
 		Assert.True (gui.levelFailedObj.activeSelf);
-		Assert.Null (GameObject.Find ("Player"));
+		Assert.Equal ("Map1", Application.loadedLevelName);
 	}
 
 	[Fact]

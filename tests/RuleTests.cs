@@ -170,6 +170,9 @@ public class LevelManagerRules
 		Assert.True (missions.ticks [0].activeSelf && missions.ticks [1].activeSelf);
 		Assert.False (missions.cross [0].activeSelf || missions.cross [1].activeSelf);
 		Assert.Equal (300, ScoreManager.Instance.totalCoins);
+		level.Reset ();
+		level.Check ();
+		Assert.Equal (300, ScoreManager.Instance.totalCoins);
 	}
 
 	[Fact]

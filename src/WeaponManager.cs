@@ -118,7 +118,7 @@ public class WeaponManager : MonoBehaviour {
 
 	public void ShowNotEnoghtCurrency(int timer){
 		notEnoughCurrency.SetActive (true);
-		Invoke ("NotEnoghtFalse",(float)timer);
+		Invoke ("NotEnoghtFalse",timer);
 	}
 	void NotEnoghtFalse()
 	{
@@ -202,11 +202,11 @@ public class WeaponManager : MonoBehaviour {
 
 		// Stat bars: the first is clip size out of 10, the rest rise with the index over fixed
 		// divisors, e.g. index 2 gives 3/6 = 0.5 on the second bar.
-		weaponsAttributes[0].fillAmount = ((float)clipSizeGuns[indexWeapon] / 10.0f);
-		weaponsAttributes[1].fillAmount = ((float)(indexWeapon+1) / 6.0f);
-		weaponsAttributes[2].fillAmount = ((float)(indexWeapon+1) /7.0f);
-		weaponsAttributes[3].fillAmount = ((float)(indexWeapon+1) / 9.0f);
-		weaponsAttributes[4].fillAmount = ((float)(indexWeapon+1) /8.0f);
+		weaponsAttributes[0].fillAmount = clipSizeGuns[indexWeapon] / 10.0f;
+		weaponsAttributes[1].fillAmount = (indexWeapon+1) / 6.0f;
+		weaponsAttributes[2].fillAmount = (indexWeapon+1) /7.0f;
+		weaponsAttributes[3].fillAmount = (indexWeapon+1) / 9.0f;
+		weaponsAttributes[4].fillAmount = (indexWeapon+1) /8.0f;
 
 		clipsWeaponScreenText.text = (clipSizeGuns [indexWeapon]).ToString ();
 		// Magazine count is whole clips from the ammo stock, e.g. 25 rounds with clip size 10

@@ -199,14 +199,14 @@ public class GUIManager : MonoBehaviour
     /// The camera disabled on pause is kept here so resume can turn it back on; it stays null if
     /// none was found.
     /// </summary>
-    AS_ActionCamera obj;
+    AS_ActionCamera actionCamera;
     public void OnResume()
 	{
 		GameManager.Instance.mainstate = GameManager.MainStates.GAME;
 		SoundManager.Instance.s1[3].Play ();
 		SoundManager.Instance.OnResume_GameStart_Restart ();
-        if (obj)
-            obj.enabled = true;
+        if (actionCamera)
+            actionCamera.enabled = true;
 		// Resumes time last, after the state and sounds are set.
 		Time.timeScale = 1;
 	}
@@ -222,9 +222,9 @@ public class GUIManager : MonoBehaviour
 		// Invoked after a 0.25 s delay; the pause itself comes from Update setting the time scale
 		// to 0 while in PAUSE.
 		Invoke ("pauseTimeScale", 0.25f);
-        obj =FindObjectOfType<AS_ActionCamera>();
-        if (obj)
-            obj.enabled = false;
+        actionCamera =FindObjectOfType<AS_ActionCamera>();
+        if (actionCamera)
+            actionCamera.enabled = false;
         // Shown after the state change so the ad sits over the pause screen.
         AdsManager.Instance.ShowUnityAdmobHeyzap ();
     }
